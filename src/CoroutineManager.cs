@@ -206,7 +206,7 @@ public class CoroutineManager : MonoBehaviour {
         if( coroutine.fiberSource != null ) {
             var newCoroutine = new CoroutineNode( coroutine.fiberSource );
             removeCoroutine( coroutine );
-            startCoroutine( newCoroutine.fiberEnum );
+            addCoroutine( newCoroutine );
             return newCoroutine;
         }
 

@@ -38,6 +38,7 @@ public class GameUI : MonoBehaviour {
             }
 
             if (Input.GetKeyDown(KeyCode.R)) {
+                Time.timeScale = 1f;
                 Application.LoadLevel("Game");
             }
         }

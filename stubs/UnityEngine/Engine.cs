@@ -17,7 +17,7 @@ namespace UnityEngine {
         internal static string pendingLevel;
 
         public static string level { get; private set; }
-        public static bool quit { get; internal set; }
+        public static bool quit;
 
         /// <summary>The active objects of the level, in the order they were made.</summary>
         public static IEnumerable<GameObject> objects => Live<Transform>().Select(t => t.gameObject);
