@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The host's part: the two levels, built as their scenes would hold them, and the level tools' assets.
-/// The Game level runs along x, ground top at y = 0: the exit at -6, Bjorn at 0, Olaf at 2, a pine tree at 6,
-/// caves at 9 and 12, a rock at 15, a ledge with a rope at 18.5-20.5, a cliff's foot at 23 below a ledge at
-/// 24-26, thin ice over a pit at 28-31, and an avalanche at 34.
+/// The Game level runs along x, ground top at y = 0: the exit at -6, an avalanche at -3, Bjorn at 0, Olaf at 2,
+/// a pine tree at 6, caves at 9 and 12, a rock at 15, a ledge with a rope at 18.5-20.5, a cliff's foot at 23
+/// below a ledge at 24-26, and thin ice over a pit at 28-31.
 /// </summary>
 public static class Levels {
     public static void Register() {
@@ -68,15 +68,15 @@ public static class Levels {
         var ice = Box("Thin Ice", new Vector3(29.5f, 0, 0), new Vector3(3, 0.6f, 1), true);
         ice.GetComponent<Collider>().center = new Vector3(0, 0.3f, 0);
         var thinIce = ice.AddComponent<ThinIce>();
-        thinIce.thinIcePieces = Enumerable.Range(0, 3).Select(i => Piece("Ice " + (i + 1), new Vector3(i - 1, -0.25f, 0), new Vector3(1, 0.5f, 1), ice.transform)).ToArray();
+        thinIce.thinIcePieces = Enumerable.Range(0, 3).Select(i => Piece("Ice " + (i + 1), new Vector3(i - 1, -0.25f, 0), new Vector3(1, 0.5f, 1), ice.transform, false)).ToArray();
         thinIce.snowSfx = Make("Snow", new Vector3(0, 0.5f, 0), ice.transform).AddComponent<ParticleSystem>();
         thinIce.snowSfx.gameObject.SetActive(false);
         Box("Pit", new Vector3(29.5f, -3.5f, 0), new Vector3(3, 1, 1), true).AddComponent<DefeatCondition>();
 
-        var avalanche = Box("Avalanche", new Vector3(34, 1, 0), new Vector3(1, 2, 1), true);
+        var avalanche = Box("Avalanche", new Vector3(-3, 1, 0), new Vector3(1, 2, 1), true);
         avalanche.AddComponent<AudioSource>().clip = Clip("avalanche");
         avalanche.AddComponent<Avalanche>().snowChunks = Enumerable.Range(0, 4)
-            .Select(i => Piece("Snow Chunk " + (i + 1), new Vector3(32.5f + i, 6, 0), new Vector3(0.8f, 0.8f, 0.8f), null).transform).ToArray();
+            .Select(i => Piece("Snow Chunk " + (i + 1), new Vector3(-4.5f + i, 6, 0), new Vector3(0.8f, 0.8f, 0.8f), null, true).transform).ToArray();
 
         var ui = Make("Game UI", new Vector3(0, 3, 0)).AddComponent<GameUI>();
         ui.victorySprite = Sprite("Victory", Vector3.zero, new Color(1, 1, 1, 1), ui.transform);
@@ -125,10 +125,10 @@ public static class Levels {
     }
 
     // A solid box held still until its script lets it fall.
-    static Rigidbody Piece(string name, Vector3 position, Vector3 size, Transform parent) {
+    static Rigidbody Piece(string name, Vector3 position, Vector3 size, Transform parent, bool gravity) {
         var body = Box(name, position, size, false, parent).AddComponent<Rigidbody>();
         body.isKinematic = true;
-        body.useGravity = false;
+        body.useGravity = gravity;
         return body;
     }
 

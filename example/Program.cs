@@ -44,6 +44,10 @@ public static class Program {
         if (color != null) {
             text += FormattableString.Invariant($" alpha {color.Value.a:F2}");
         }
+        var body = go.GetComponent<Rigidbody>();
+        if (body != null) {
+            text += body.isKinematic ? " held" : " free";
+        }
         var turn = go.transform.localRotation;
         var angle = 2 * Math.Acos(Math.Clamp(turn.w, -1, 1));
         if (angle > 0.001) {

@@ -104,7 +104,7 @@ public class JobTests {
     [Fact]
     public void AvalancheDropsItsChunks() {
         Load();
-        Put<PlayerOlaf>("Olaf", 34, 0.4f);
+        Put<PlayerOlaf>("Olaf", -3, 0.4f);
         var avalanche = Get<Avalanche>("Avalanche");
         Assert.True(avalanche.GetComponent<AudioSource>().isPlaying);
         bool[] Dropped() => avalanche.snowChunks.Select(c => !c.GetComponent<Rigidbody>().isKinematic).ToArray();
