@@ -19,12 +19,6 @@ public class CoroutineTests {
 
     IEnumerable Source(string name) => new[] { 0 }.Select(_ => { log.Add(name); return (object)true; });
 
-    void Update(int frames) {
-        for (int i = 0; i < frames; i++) {
-            manager.updateAllCoroutines(Time.frameCount, 0);
-        }
-    }
-
     [Fact]
     public void StartsFromAnEnumeratorOrAnEnumerableAndRunsThemToTheEnd() {
         var node = manager.startCoroutine(Steps("a", 1));

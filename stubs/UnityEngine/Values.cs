@@ -18,7 +18,7 @@ namespace UnityEngine {
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
-        public float this[int axis] {
+        internal float this[int axis] {
             get => axis == 0 ? x : axis == 1 ? y : z;
             set {
                 if (axis == 0) x = value; else if (axis == 1) y = value; else z = value;
