@@ -3,6 +3,7 @@ using System.Collections;
 
 public class Avalanche : MonoBehaviour {
     private AudioSource audioSource;
+    private bool started;
     public Transform[] snowChunks = new Transform[10];
 
     void Start() {
@@ -16,6 +17,11 @@ public class Avalanche : MonoBehaviour {
     }
 
     public void StartAvalanche() {
+        // The second player, or the same one again, must not restart the sound and the drop.
+        if (started) {
+            return;
+        }
+        started = true;
         audioSource.Play();
         CoroutineManager.Core.startCoroutine(StartAvalancheRoutine());
     }
