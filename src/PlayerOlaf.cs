@@ -37,7 +37,7 @@ public class PlayerOlaf : PlayerController {
             Cliff cliff = hit[i].gameObject.GetComponent<Cliff>();
             if (cliff != null)
             {
-                ClimbClif (cliff);
+                ClimbCliff (cliff);
                 break;
             }
 
@@ -96,7 +96,7 @@ public class PlayerOlaf : PlayerController {
         rigidbody.isKinematic = false;
     }
 
-    void ClimbClif(Cliff whichCliff)
+    void ClimbCliff(Cliff whichCliff)
     {
         CoroutineManager.Core.startCoroutine(ClimbCliffRoutine(whichCliff));
     }
