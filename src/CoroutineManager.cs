@@ -112,20 +112,16 @@ public class CoroutineManager : MonoBehaviour {
 
 
     // Updates a single coroutine
-    private IEnumerator fiber;
-
     private void updateCoroutine( CoroutineNode coroutine ) {
         // Check if the coroutine is paused
         if( coroutine.paused ) {
             return;
         }
 
-        fiber = coroutine.fiberEnum;
-
         // Process next yield
         if( coroutine.fiberEnum.MoveNext() ) {
             // Get yield value, or, if null, make it 1
-            object yieldValue = fiber.Current ?? 1;
+            object yieldValue = coroutine.fiberEnum.Current ?? 1;
 
             // Types are matched exactly, so a double, long or enum yield throws instead of
             // waiting.
