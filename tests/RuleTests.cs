@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that play rests on.</summary>
 public class RuleTests {
     [Theory]
     [InlineData("Olaf", KeyCode.E)]
@@ -77,7 +77,7 @@ public class RuleTests {
         Seconds(1);
         Seconds(1 / 60f, KeyCode.Z);
         Seconds(59 / 60f);
-        Assert.Equal(2f, JobTests.Turn(rope), 1);
+        Assert.Equal(2f, GameTests.Turn(rope), 1);
     }
 
     [Fact]

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of ../shared/jobs.md, played on the example's Game or Main Menu level.</summary>
-public class JobTests {
+/// <summary>What a player or a level designer does, played on the example's Game or Main Menu level.</summary>
+public class GameTests {
     [Fact]
     public void MainMenuFadesInAndSpaceStartsTheGame() {
         Load("Main Menu");
